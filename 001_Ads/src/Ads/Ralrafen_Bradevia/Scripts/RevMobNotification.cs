@@ -1,0 +1,7 @@
+public abstract class RevMobNotification
+{
+	public abstract void Schedule();
+	public abstract void Cancel();
+    
+
+}

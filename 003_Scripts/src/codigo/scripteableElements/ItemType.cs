@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum ItemType
+{
+    Nubes,
+    Marea,
+    Fondo,
+    OlaAlta,
+    OlaBaja,
+    OlaLarga,
+    Aire,
+}
