@@ -96,12 +96,3 @@ public class sonidosGame : MonoBehaviour
         }
     }
 }
-
-[System.Serializable]
-public enum TipeItem
-{
-    aves,
-    peces,
-    mina,
-    star,
-}
