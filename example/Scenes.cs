@@ -75,25 +75,28 @@ public static class Scenes {
 		Camera();
 		PageSelector selector = Make<PageSelector>("Pages");
 		selector.total = Make<exSpriteFont>("Total", selector.transform);
-		selector.nextButton = Button("next", selector.transform).gameObject;
-		selector.prevButton = Button("prev", selector.transform).gameObject;
+		selector.nextButton = Make<exSprite>("Arrow", Button("next", selector.transform).transform).gameObject;
+		selector.prevButton = Make<exSprite>("Arrow", Button("prev", selector.transform).transform).gameObject;
 		Button("back", selector.transform);
 		Make("Fade", selector.transform).AddComponent<FadeControl>().gameObject.AddComponent<Renderer>();
 
-		PageControl page = Make<PageControl>("Page1", selector.transform);
-		page.sceneName = "tormentas";
-		page.levels = new LevelControl[PageControl.MAX_LEVELS];
 		exAtlas atlas = new exAtlas { elements = new[] { new exAtlas.Element { name = "Star" }, new exAtlas.Element { name = "Icon" } } };
-		for (int i = 0; i < page.levels.Length; i++) {
-			LevelControl level = page.levels[i] = Button((i + 1).ToString(), page.transform).gameObject.AddComponent<LevelControl>();
-			level.locked = Make<exSprite>("Lock", level.transform);
-			level.stars = new exSprite[3];
-			for (int s = 0; s < 3; s++) {
-				level.stars[s] = Make<exSprite>("Star" + s, level.transform);
-				level.stars[s].atlas = atlas;
+		selector.pages = new PageControl[PageSelector.MAX_PAGES];
+		for (int p = 0; p < selector.pages.Length; p++) {
+			PageControl page = selector.pages[p] = Make<PageControl>("Page" + (p + 1), selector.transform);
+			page.sceneName = "mundo" + (p + 1);
+			page.levels = new LevelControl[PageControl.MAX_LEVELS];
+			for (int i = 0; i < page.levels.Length; i++) {
+				OnMouseEvents button = Button((p * PageControl.MAX_LEVELS + i + 1).ToString(), page.transform);
+				LevelControl level = page.levels[i] = button.gameObject.AddComponent<LevelControl>();
+				level.locked = Make<exSprite>("Lock", level.transform);
+				level.stars = new exSprite[3];
+				for (int s = 0; s < 3; s++) {
+					level.stars[s] = Make<exSprite>("Star" + s, level.transform);
+					level.stars[s].atlas = atlas;
+				}
 			}
 		}
-		selector.pages = new[] { page };
 		Wake();
 	}
 

@@ -42,3 +42,20 @@ public class StartTests : GameTest {
 		Assert.True(music);
 	}
 }
+
+public class LevelSceneTests : GameTest {
+	[Fact]
+	public void LevelSceneLoadsTheGameOnTopAndRemovesItself() {
+		GameObject game = null;
+		Host.Scene("game", () => game = Scenes.Make("Game"));
+		Load("levels");
+		GameObject loader = Scenes.Make("Loader");
+		loader.AddComponent<gameLoader>();
+		Scenes.Wake();
+		Host.Step(0.1f);
+		Assert.False(loader);
+		Assert.True(game);
+		Assert.Equal("levels", Application.loadedLevelName);
+		Assert.NotNull(Find<PageSelector>());
+	}
+}
