@@ -72,6 +72,7 @@ public class collisionTargets : MonoBehaviour {
 					puntaje.w += this.points;
 					puntaje.meters += (this.points/2);
 					puntaje.comida++;
+					combos.comboNumber++;
 				}
 				else
 					collision.gameObject.SendMessageUpwards("destruir",SendMessageOptions.DontRequireReceiver);
