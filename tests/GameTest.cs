@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -16,6 +17,9 @@ public abstract class GameTest {
 
 	protected static void Click(string id) =>
 		Host.Click(Object.FindObjectsOfType(typeof(OnMouseEvents)).Cast<OnMouseEvents>().First(b => b.id == id).gameObject);
+
+	protected static void SetStatic(System.Type type, string field, object value) =>
+		type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
 
 	protected static void Load(string level) {
 		Application.LoadLevel(level);

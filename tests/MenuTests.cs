@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -26,7 +25,7 @@ public class MenuTests : GameTest {
 
 	[Fact]
 	public void TheFirstMenuShowsOneInterstitialAndEscapeQuits() {
-		typeof(MenuControl).GetField("initialAds", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		SetStatic(typeof(MenuControl), "initialAds", false);
 		int ads = Ads;
 		Load("menu");
 		Host.Step(0.1f);

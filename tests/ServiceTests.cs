@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -7,8 +6,6 @@ using Object = UnityEngine.Object;
 public class ServiceTests : GameTest {
 	static int Count(string call) => ChartBoostAndroid.calls.Count(c => c == call);
 	static int Logged(string line) => Host.log.Count(l => l == line);
-	static void SetStatic(System.Type type, string field, object value) =>
-		type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
 
 	[Fact]
 	public void InterstitialsShowOnEveryNthCallOfEachMethod() {
