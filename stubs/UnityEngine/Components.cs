@@ -62,7 +62,6 @@ namespace UnityEngine {
 	}
 
 	public class AudioSource : Behaviour {
-		public AudioClip clip;
 		public float volume = 1;
 		public bool isPlaying;
 
@@ -86,7 +85,7 @@ namespace UnityEngine {
 	}
 
 	[Flags]
-	public enum RigidbodyConstraints { None = 0, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112 }
+	public enum RigidbodyConstraints { FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112 }
 
 	// No physics is simulated: a force only adds to the velocity.
 	public class Rigidbody : Component {

@@ -34,7 +34,6 @@ namespace UnityEngine {
 
 		public static void DontDestroyOnLoad(Object obj) => ((obj as Component)?.gameObject ?? (GameObject)obj).kept = true;
 
-		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
 		public static Object[] FindObjectsOfType(Type type) =>
 			Host.Live().SelectMany(go => go.components).Where(type.IsInstanceOfType).ToArray();
 
@@ -79,7 +78,6 @@ namespace UnityEngine {
 		internal bool activeFlag = true, kept;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
 			this.name = name;
 			Host.objects.Add(this);
@@ -163,7 +161,6 @@ namespace UnityEngine {
 		public Collider collider => owner.collider;
 		public Animation animation => owner.animation;
 		public AudioSource audio => owner.audio;
-		public ParticleSystem particleSystem => owner.particleSystem;
 
 		public Component GetComponent(Type type) => owner.GetComponent(type);
 		public T GetComponent<T>() where T : Component => owner.GetComponent<T>();

@@ -8,8 +8,8 @@ using System.Linq;
 
 namespace UnityEngine {
 
-	public enum SystemLanguage { English, French, German, Italian, Portuguese, Spanish }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum SystemLanguage { English, French, Spanish }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 	public enum KeyCode { Escape = 27, Mouse0 = 323 }
 	public enum TextAnchor { MiddleCenter = 4 }
 
