@@ -384,7 +384,8 @@ public class LevelEndTests : GameTest {
 		foreach (mousePlayer fish in level.fish) fish.SendMessage("destruir");
 		Host.Step(0.1f, 2);
 		Assert.Equal("You Loose", level.result.GetComponentInChildren(typeof(exSpriteFont)).GetComponent<exSpriteFont>().text);
-		level.result.SendMessageUpwards("OnButton", "again");
+		Scenes.Button("again", level.result.transform);
+		Click("again");
 		Assert.All(level.fish, f => Assert.True(f.gameObject.activeSelf && f.rigidbody && f.transform.position == level.returns[f.id].position));
 		Assert.Equal(new[] { false, false }, controlCamara.muertes);
 	}

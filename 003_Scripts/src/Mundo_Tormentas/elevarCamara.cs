@@ -47,6 +47,11 @@ public class elevarCamara : MonoBehaviour
   }
  }
 
+ public virtual void OnButton (OnMouseEvents mouseEvent)
+ {
+  OnButton(mouseEvent.id);
+ }
+
  public virtual void Update ()
  {
   posicionNueva = posicionInicial;
