@@ -355,26 +355,28 @@ public class ScoreTests : GameTest {
 }
 
 public class LevelEndTests : GameTest {
-	[Fact]
-	public void AWonLevelKeepsItsStarsUnlocksTheNextAndTurnsThePageAfterTheNinth() {
+	[Theory]
+	[InlineData(9, 1, 2, "Great!", 2, 1)]
+	[InlineData(1, 3, 0, "Good!", 3, 0)]
+	public void AWonLevelKeepsItsBestStarsUnlocksTheNextAndTurnsThePageAfterTheNinth(int number, int saved, int stars, string title, int kept, int page) {
 		GameLevel level = new GameLevel();
-		PageControl.levelNumber = 9;
+		PageControl.levelNumber = number;
 		PageSelector.currPage = 0;
-		PlayerPrefs.SetInt("1_9", 1);
+		PlayerPrefs.SetInt("1_" + number, saved);
 		barControl bar = Scenes.Make<barControl>("Bar");
 		bar.playerIcon = Scenes.Make("Player", bar.transform).transform;
 		bar.playerIcon.localPosition = new Vector3(-1, 0, 0);
 		bar.killerIcon = Scenes.Make("Killer", bar.transform).transform;
 		bar.resultado = level.result;
 		Scenes.Wake();
-		controlTargets.starsCollected = 2;
+		controlTargets.starsCollected = stars;
 		Host.Step(0.1f, 8);
-		Assert.Equal("Great!", level.result.GetComponentInChildren(typeof(exSpriteFont)).GetComponent<exSpriteFont>().text);
+		Assert.Equal(title, ((exSpriteFont)level.result.GetComponentInChildren(typeof(exSpriteFont))).text);
 		Host.Step(0.1f, 50);
 		Assert.Equal("levels", Application.loadedLevelName);
-		Assert.Equal(2, PlayerPrefs.GetInt("1_9"));
-		Assert.True(PlayerPrefs.HasKey("1_10"));
-		Assert.Equal(1, PageSelector.currPage);
+		Assert.Equal(kept, PlayerPrefs.GetInt("1_" + number));
+		Assert.True(PlayerPrefs.HasKey("1_" + (number + 1)));
+		Assert.Equal(page, PageSelector.currPage);
 	}
 
 	[Fact]
@@ -383,7 +385,7 @@ public class LevelEndTests : GameTest {
 		Host.Step(0.1f);
 		foreach (mousePlayer fish in level.fish) fish.SendMessage("destruir");
 		Host.Step(0.1f, 2);
-		Assert.Equal("You Loose", level.result.GetComponentInChildren(typeof(exSpriteFont)).GetComponent<exSpriteFont>().text);
+		Assert.Equal("You Loose", ((exSpriteFont)level.result.GetComponentInChildren(typeof(exSpriteFont))).text);
 		Scenes.Button("again", level.result.transform);
 		Click("again");
 		Assert.All(level.fish, f => Assert.True(f.gameObject.activeSelf && f.rigidbody && f.transform.position == level.returns[f.id].position));
