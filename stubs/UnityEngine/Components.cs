@@ -104,7 +104,7 @@ namespace UnityEngine {
 	public class Collision {
 		public readonly GameObject gameObject;
 
-		public Collision(GameObject other) { gameObject = other; }
+		internal Collision(GameObject other) { gameObject = other; }
 
 		public Transform transform => gameObject.transform;
 		public Rigidbody rigidbody => gameObject.rigidbody;

@@ -2,7 +2,6 @@
 // builders, steps frames (Start, Update, coroutines, LateUpdate, OnGUI, then destroys and a pending level load),
 // presses keys and the mouse, clicks buttons, raises collisions, keeps what the game logged and drew, and resets all.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -54,9 +53,7 @@ namespace UnityEngine {
 		public static void Point(float x, float y) => Input.mousePosition = new Vector3(x, y, 0);
 
 		// The engine's mouse raycast hit this object: Unity's click message.
-		public static void Click(GameObject button) {
-			if (button.activeInHierarchy) button.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
-		}
+		public static void Click(GameObject button) => button.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
 
 		// What the physics engine would report to self about other: a Collision, or other's Collider for triggers.
 		public static void Collide(GameObject self, GameObject other, string message) =>
