@@ -13,6 +13,8 @@ public abstract class GameTest {
 		Scenes.Register();
 	}
 
+	protected static int Ads => ChartBoostAndroid.calls.Count(c => c == "showInterstitial");
+
 	protected static T Find<T>() where T : Object => (T)Object.FindObjectsOfType(typeof(T)).FirstOrDefault();
 
 	protected static void Click(string id) =>

@@ -3,8 +3,6 @@ using UnityEngine;
 using Xunit;
 
 public class MenuTests : GameTest {
-	static int Ads => ChartBoostAndroid.calls.Count(c => c == "showInterstitial");
-
 	public MenuTests() {
 		Load("menu");
 		Host.Step(0.1f);

@@ -51,8 +51,6 @@ public class GoldTests : GameTest {
 }
 
 public class StoreTests : GameTest {
-	static int Ads => ChartBoostAndroid.calls.Count(c => c == "showInterstitial");
-
 	static void OpenMenu(string publicKey = null) {
 		Load("menu");
 		if (publicKey != null) Find<StoreControl>().androidPublicKey = publicKey;
