@@ -118,7 +118,7 @@ namespace UnityEngine {
 		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
 		public Component GetComponentInChildren(Type type) => GetComponentsInChildren(type).FirstOrDefault();
 		public Component[] GetComponentsInChildren(Type type) => Host.Tree(transform)
-			.Where(t => t.gameObject.activeInHierarchy).Select(t => t.GetComponent(type)).Where(c => c != null).ToArray();
+			.Where(t => t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.components).Where(type.IsInstanceOfType).ToArray();
 
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public Renderer renderer => GetComponent<Renderer>();
