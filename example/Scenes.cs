@@ -1,6 +1,8 @@
-// The game's first scenes as its Unity scenes hold them, built from the game's own classes: only the objects
+// The game's scenes as its Unity scenes hold them, built from the game's own classes: only the objects
 // that their scripts look up. Each scene is built inactive, its fields set, then woken, as Unity loads a scene.
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class Scenes {
@@ -10,6 +12,8 @@ public static class Scenes {
 		Host.Scene("splash", Splash);
 		Host.Scene("menu", Menu);
 		Host.Scene("levels", Levels);
+		for (int p = 1; p <= PageSelector.MAX_PAGES; p++) Host.Scene("mundo" + p, Level);
+		Host.Scene("game", Game);
 	}
 
 	public static GameObject Make(string name, Transform parent = null) {
@@ -98,6 +102,94 @@ public static class Scenes {
 			}
 		}
 		Wake();
+	}
+
+	// A page's level scene: it loads "game" on top.
+	public static void Level() {
+		Make<gameLoader>("Loader");
+		Wake();
+	}
+
+	// Under controlCamara and sonidosGame: the camera (elevarCamara, the result screen and the HUD under it), two
+	// fish, the shark, the fish's return points and a group of stars.
+	public static void Game() {
+		GameObject root = Make("Game");
+		sonidosGame sounds = root.AddComponent<sonidosGame>();
+		foreach (FieldInfo f in typeof(sonidosGame).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+			f.SetValue(sounds, f.FieldType == typeof(AudioClip) ? new AudioClip { name = f.Name } : (object)Make<ParticleSystem>(f.Name).gameObject);
+		Camera camera = Make<Camera>("Camera", root.transform);
+		camera.tag = "MainCamera";
+		camera.orthographicSize = 240;
+		camera.transform.position = new Vector3(0, 0, -10);
+		camera.gameObject.AddComponent<AudioSource>();
+		elevarCamara lift = camera.gameObject.AddComponent<elevarCamara>();
+		GameObject result = Make("Result", camera.transform);
+		resultado screen = result.AddComponent<resultado>();
+		screen.tituloEx2D = Make<exSpriteFont>("Title", result.transform).gameObject;
+		screen.textoEx2D = Make<exSpriteFont>("Text", result.transform).gameObject;
+		Button("again", result.transform);
+		result.SetActive(false);
+
+		Transform[] returns = new Transform[2];
+		mousePlayer[] fish = new mousePlayer[2];
+		for (int i = 0; i < 2; i++) {
+			returns[i] = Make("Return" + i, root.transform).transform;
+			returns[i].position = new Vector3(-100 * i, 0, 0);
+			fish[i] = Fish("Fish" + i, returns[i].position, "player", camera);
+			fish[i].id = i;
+			fish[i].positionPlayer = fish[i].gameObject.AddComponent<regresarPosicion>().positionPlayer = returns[i];
+		}
+		mousePlayer shark = Fish("Shark", new Vector3(-200, 0, 0), "killer", camera);
+		shark.killer = true;
+		shark.victims = fish.Select(f => f.transform).ToArray();
+		shark.dangerAudio1 = shark.gameObject.AddComponent<AudioSource>();
+		shark.dangerAudio2 = shark.gameObject.AddComponent<AudioSource>();
+		shark.dangerAudio1.volume = shark.dangerAudio2.volume = 0;
+		shark.positionPlayer = returns[0];
+		controlCamara control = root.AddComponent<controlCamara>();
+		control.players = lift.players = fish.Select(f => f.gameObject).ToArray();
+		control.positionregresos = lift.posicion = returns;
+		control.gameCamera = camera;
+		control.resultadoObject = result;
+
+		// The HUD: the bar (30 s to its end), the score, the chain and the stars collected.
+		barControl bar = Make<barControl>("Bar", camera.transform);
+		bar.playerIcon = Make("Player", bar.transform).transform;
+		bar.playerIcon.localPosition = new Vector3(-45, 0, 0);
+		bar.killerIcon = Make("Killer", bar.transform).transform;
+		bar.resultado = result;
+		puntaje score = Make<puntaje>("Score", camera.transform);
+		score.gameObject.AddComponent<exSpriteFont>();
+		score.resultado = result;
+		combos combo = Make<combos>("Combo", camera.transform);
+		combo.gameObject.AddComponent<exSpriteFont>();
+		combo.gameObject.AddComponent<exViewportPosition>();
+		combo.resultadoFinal = Make<exSpriteFont>("Chain", camera.transform).gameObject;
+		combo.resultadoFinal.AddComponent<Animation>();
+		StarsControl shown = Make<StarsControl>("StarsCollected", camera.transform);
+		shown.stars = new[] { Make("Star1", shown.transform), Make("Star2", shown.transform), Make("Star3", shown.transform) };
+
+		controlTargets stars = Make<controlTargets>("Stars", root.transform);
+		stars.tipo = TipeItem.star;
+		collisionTargets star = Make<collisionTargets>("Star", stars.transform);
+		star.tipo = TipeItem.star;
+		star.gameObject.AddComponent<exSprite>();
+		star.gameObject.AddComponent<Collider>();
+		Wake();
+	}
+
+	static mousePlayer Fish(string name, Vector3 position, string tag, Camera camera) {
+		Transform root = camera.transform.parent;
+		mousePlayer f = Make<mousePlayer>(name, root);
+		f.tag = tag;
+		f.transform.position = position;
+		f.gameObject.AddComponent<Rigidbody>();
+		f.gameObject.AddComponent<Collider>();
+		Make("point1", f.transform);
+		f.gameCamera = camera;
+		f.splashParticle = f.gameObject.AddComponent<ParticleSystem>();
+		f.particula = Make<ParticleSystem>("Splash", root).gameObject;
+		return f;
 	}
 
 	static void Camera() {

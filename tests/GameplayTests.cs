@@ -1,71 +1,26 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// A level's "game" scene as the gameplay scripts look it up: under controlCamara and sonidosGame, the camera
-// (elevarCamara, the result screen under it), two fish, the shark and the fish's return points.
+// The level's "game" scene, loaded from Scenes for level 1, and the objects that the tests use in it.
 public class GameLevel {
 	public readonly GameObject root, result;
 	public readonly Camera camera;
-	public readonly mousePlayer[] fish = new mousePlayer[2];
+	public readonly mousePlayer[] fish;
 	public readonly mousePlayer shark;
-	public readonly Transform[] returns = new Transform[2];
+	public readonly Transform[] returns;
 
 	public GameLevel() {
-		puntaje.w = 500;
-		puntaje.comida = 0;
-		puntaje.meters = 0;
 		PageControl.levelNumber = 1;
-		root = Scenes.Make("Game");
-		sonidosGame sounds = root.AddComponent<sonidosGame>();
-		foreach (FieldInfo f in typeof(sonidosGame).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-			f.SetValue(sounds, f.FieldType == typeof(AudioClip) ? new AudioClip { name = f.Name } : (object)Scenes.Make<ParticleSystem>(f.Name).gameObject);
-		camera = Scenes.Make<Camera>("Camera", root.transform);
-		camera.tag = "MainCamera";
-		camera.orthographicSize = 240;
-		camera.transform.position = new Vector3(0, 0, -10);
-		camera.gameObject.AddComponent<AudioSource>();
-		elevarCamara lift = camera.gameObject.AddComponent<elevarCamara>();
-		result = Scenes.Make("Result", camera.transform);
-		resultado screen = result.AddComponent<resultado>();
-		screen.tituloEx2D = Scenes.Make<exSpriteFont>("Title", result.transform).gameObject;
-		screen.textoEx2D = Scenes.Make<exSpriteFont>("Text", result.transform).gameObject;
-		result.SetActive(false);
-		for (int i = 0; i < 2; i++) {
-			returns[i] = Scenes.Make("Return" + i, root.transform).transform;
-			returns[i].position = new Vector3(-100 * i, 0, 0);
-			fish[i] = Fish("Fish" + i, returns[i].position, "player");
-			fish[i].id = i;
-			fish[i].positionPlayer = fish[i].gameObject.AddComponent<regresarPosicion>().positionPlayer = returns[i];
-		}
-		shark = Fish("Shark", new Vector3(-200, 0, 0), "killer");
-		shark.killer = true;
-		shark.victims = fish.Select(f => f.transform).ToArray();
-		shark.dangerAudio1 = shark.gameObject.AddComponent<AudioSource>();
-		shark.dangerAudio2 = shark.gameObject.AddComponent<AudioSource>();
-		shark.dangerAudio1.volume = shark.dangerAudio2.volume = 0;
-		shark.positionPlayer = returns[0];
-		controlCamara control = root.AddComponent<controlCamara>();
-		control.players = lift.players = fish.Select(f => f.gameObject).ToArray();
-		control.positionregresos = lift.posicion = returns;
-		control.gameCamera = camera;
-		control.resultadoObject = result;
-		Scenes.Wake();
-	}
-
-	mousePlayer Fish(string name, Vector3 position, string tag) {
-		mousePlayer f = Scenes.Make<mousePlayer>(name, root.transform);
-		f.tag = tag;
-		f.transform.position = position;
-		f.gameObject.AddComponent<Rigidbody>();
-		f.gameObject.AddComponent<Collider>();
-		Scenes.Make("point1", f.transform);
-		f.gameCamera = camera;
-		f.splashParticle = f.gameObject.AddComponent<ParticleSystem>();
-		f.particula = Scenes.Make<ParticleSystem>("Splash", root.transform).gameObject;
-		return f;
+		Scenes.Game();
+		controlCamara control = (controlCamara)Object.FindObjectsOfType(typeof(controlCamara))[0];
+		root = control.gameObject;
+		result = control.resultadoObject;
+		camera = control.gameCamera;
+		returns = control.positionregresos;
+		fish = control.players.Select(p => p.GetComponent<mousePlayer>()).ToArray();
+		shark = GameObject.FindWithTag("killer").GetComponent<mousePlayer>();
 	}
 
 	// Where the pointer is on the screen over a world point.
@@ -255,22 +210,21 @@ public class TargetTests : GameTest {
 
 	[Fact]
 	public void AStarEatenFromAboveScoresSoundsSparklesAndComesBack() {
-		collisionTargets star = Group(TipeItem.star, 1).GetComponentInChildren(typeof(collisionTargets)) as collisionTargets;
-		StarsControl shown = Scenes.Make<StarsControl>("Shown");
-		shown.stars = new[] { Scenes.Make("A", shown.transform), Scenes.Make("B", shown.transform) };
-		Scenes.Wake();
+		collisionTargets star = Find<collisionTargets>();
+		Find<controlTargets>().timpoMinRand = Find<controlTargets>().timpoMaxRand = 0.1f;
 		Host.Step(0.5f, 7);
 		Assert.True(star.collider.isTrigger && star.velocidad < 0);
+		float meters = puntaje.meters;
 		Touch(star, level.fish[0], -10);
 		Assert.Equal(0, controlTargets.starsCollected);
 		Touch(star, level.fish[0]);
 		Assert.Equal(1, controlTargets.starsCollected);
-		Assert.Equal(new[] { 600f, 50f, 1f }, new[] { puntaje.w, puntaje.meters, puntaje.comida });
+		Assert.Equal(new[] { 600f, meters + 50, 1f }, new[] { puntaje.w, puntaje.meters, puntaje.comida });
 		Assert.Equal("starSound", Host.sounds.Last().name);
 		Assert.Contains(Object.FindObjectsOfType(typeof(ParticleSystem)), p => p.name == "particulaStar(Clone)");
 		Assert.False(star.collider.enabled || star.renderer.enabled);
 		Host.Step(0.5f);
-		Assert.Equal(new[] { true, false }, shown.stars.Select(s => s.activeSelf));
+		Assert.Equal(new[] { true, false, false }, Find<StarsControl>().stars.Select(s => s.activeSelf));
 		Host.Step(0.5f, 6);
 		Assert.True(star.collider.enabled);
 		Assert.Equal(-750, star.transform.localPosition.x);
@@ -279,7 +233,7 @@ public class TargetTests : GameTest {
 	[Fact]
 	public void AMineKillsTheFishThatTouchesIt() {
 		collisionTargets mine = Target(TipeItem.mina, level.root.transform);
-		Scenes.Wake();
+		Host.Step(0.1f);
 		Touch(mine, level.fish[1]);
 		Assert.False(level.fish[1].gameObject.activeSelf);
 		Assert.Equal(500, puntaje.w);
@@ -296,13 +250,8 @@ public class TargetTests : GameTest {
 
 	[Fact]
 	public void EatingInAChainShowsTheHitsThenTheChain() {
-		combos combo = Scenes.Make<combos>("Combo");
-		combo.gameObject.AddComponent<exSpriteFont>();
-		combo.gameObject.AddComponent<exViewportPosition>();
-		combo.resultadoFinal = Scenes.Make<exSpriteFont>("Chain").gameObject;
-		combo.resultadoFinal.AddComponent<Animation>();
+		combos combo = Find<combos>();
 		collisionTargets[] birds = { Target(TipeItem.aves, level.root.transform), Target(TipeItem.aves, level.root.transform) };
-		Scenes.Wake();
 		Host.Step(0.1f);
 		Touch(birds[0], level.fish[0]);
 		Touch(birds[1], level.fish[0]);
@@ -335,10 +284,7 @@ public class ScoreTests : GameTest {
 		Load("levels");
 		PlayerPrefs.SetInt("p1_2", 40);
 		GameLevel level = new GameLevel();
-		puntaje score = Scenes.Make<puntaje>("Score");
-		exSpriteFont label = score.gameObject.AddComponent<exSpriteFont>();
-		score.resultado = level.result;
-		Scenes.Wake();
+		exSpriteFont label = Find<puntaje>().GetComponent<exSpriteFont>();
 		SetStatic(typeof(InterstitialControl), "doubleCalls", 3);
 		Host.Step(1, 11);
 		Assert.Equal("5 pts", label.text);
@@ -363,14 +309,10 @@ public class LevelEndTests : GameTest {
 		PageControl.levelNumber = number;
 		PageSelector.currPage = 0;
 		PlayerPrefs.SetInt("1_" + number, saved);
-		barControl bar = Scenes.Make<barControl>("Bar");
-		bar.playerIcon = Scenes.Make("Player", bar.transform).transform;
-		bar.playerIcon.localPosition = new Vector3(-1, 0, 0);
-		bar.killerIcon = Scenes.Make("Killer", bar.transform).transform;
-		bar.resultado = level.result;
-		Scenes.Wake();
+		Find<barControl>().playerIcon.localPosition = new Vector3(-1, 0, 0);
+		Host.Step(0.1f);
 		controlTargets.starsCollected = stars;
-		Host.Step(0.1f, 8);
+		Host.Step(0.1f, 7);
 		Assert.Equal(title, ((exSpriteFont)level.result.GetComponentInChildren(typeof(exSpriteFont))).text);
 		Host.Step(0.1f, 50);
 		Assert.Equal("levels", Application.loadedLevelName);
@@ -386,7 +328,6 @@ public class LevelEndTests : GameTest {
 		foreach (mousePlayer fish in level.fish) fish.SendMessage("destruir");
 		Host.Step(0.1f, 2);
 		Assert.Equal("You Loose", ((exSpriteFont)level.result.GetComponentInChildren(typeof(exSpriteFont))).text);
-		Scenes.Button("again", level.result.transform);
 		Click("again");
 		Assert.All(level.fish, f => Assert.True(f.gameObject.activeSelf && f.rigidbody && f.transform.position == level.returns[f.id].position));
 		Assert.Equal(new[] { false, false }, controlCamara.muertes);

@@ -46,15 +46,12 @@ public class StartTests : GameTest {
 public class LevelSceneTests : GameTest {
 	[Fact]
 	public void LevelSceneLoadsTheGameOnTopAndRemovesItself() {
-		GameObject game = null;
-		Host.Scene("game", () => game = Scenes.Make("Game"));
 		Load("levels");
-		GameObject loader = Scenes.Make("Loader");
-		loader.AddComponent<gameLoader>();
-		Scenes.Wake();
+		Scenes.Level();
+		gameLoader loader = Find<gameLoader>();
 		Host.Step(0.1f);
 		Assert.False(loader);
-		Assert.True(game);
+		Assert.NotNull(Find<controlCamara>());
 		Assert.Equal("levels", Application.loadedLevelName);
 		Assert.NotNull(Find<PageSelector>());
 	}
