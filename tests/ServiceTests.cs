@@ -13,13 +13,13 @@ public class ServiceTests : GameTest {
 		SetStatic(typeof(InterstitialControl), "noiCalls", 0);
 		InterstitialControl.ShowAd();
 		InterstitialControl.ShowDoubleAd();
-		Assert.Equal(2, Count("showInterstitial"));
+		Assert.Equal(2, Ads);
 		InterstitialControl.ShowDoubleAd(2);
 		InterstitialControl.ShowNoiAd(2);
-		Assert.Equal(2, Count("showInterstitial"));
+		Assert.Equal(2, Ads);
 		InterstitialControl.ShowDoubleAd(2);
 		InterstitialControl.ShowNoiAd(2);
-		Assert.Equal(4, Count("showInterstitial"));
+		Assert.Equal(4, Ads);
 	}
 
 	[Fact]

@@ -200,14 +200,13 @@ namespace UnityEngine {
 		readonly IEnumerator routine;
 		int frame;
 		double until;
-		internal bool done;
 
 		internal Coroutine(IEnumerator routine) { this.routine = routine; }
 
 		internal bool Ready => Host.frame > frame && Host.time >= until - 1e-6;
 
 		internal void Advance() {
-			done = !routine.MoveNext();
+			routine.MoveNext();
 			frame = Host.frame;
 			until = routine.Current is WaitForSeconds w ? Host.time + w.seconds : 0;
 		}
