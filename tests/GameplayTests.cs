@@ -70,6 +70,20 @@ public class FishTests : GameTest {
 	}
 
 	[Fact]
+	public void AFishInTheSeaRightOfItsReturnPointIsPushedBackEveryFrame() {
+		mousePlayer fish = level.fish[0];
+		Host.Step(0.1f);
+		GameObject sea = Scenes.Make("Sea");
+		sea.tag = "mar";
+		fish.transform.position = fish.positionPlayer.position + new Vector3(100, 0, 0);
+		Host.Collide(fish.gameObject, sea, "OnCollisionEnter");
+		fish.rigidbody.velocity = Vector3.zero;
+		Host.Collide(fish.gameObject, sea, "OnCollisionStay");
+		Host.Collide(fish.gameObject, sea, "OnCollisionStay");
+		Assert.Equal(new Vector3(-200, 200, 0), fish.rigidbody.velocity);
+	}
+
+	[Fact]
 	public void AFishOffTheLeftEdgeDies() {
 		mousePlayer fish = level.fish[1];
 		fish.transform.localPosition = new Vector3(-260, 0, 0);
@@ -244,8 +258,8 @@ public class TargetTests : GameTest {
 		controlTargets birds = Group(TipeItem.aves, 3), fishes = Group(TipeItem.peces, 3);
 		Scenes.Wake();
 		Host.Step(0.5f, 7);
-		Assert.InRange(birds.GetComponentsInChildren(typeof(collisionTargets)).Count(t => ((collisionTargets)t).velocidad < 0), 1, 2);
-		Assert.InRange(fishes.GetComponentsInChildren(typeof(Rigidbody)).Count(r => ((Rigidbody)r).velocity.y > 0), 1, 2);
+		Assert.InRange(birds.GetComponentsInChildren(typeof(collisionTargets)).Count(t => ((collisionTargets)t).velocidad < 0), 1, 3);
+		Assert.InRange(fishes.GetComponentsInChildren(typeof(Rigidbody)).Count(r => ((Rigidbody)r).velocity.y > 0), 1, 3);
 	}
 
 	[Fact]

@@ -154,7 +154,7 @@ public class controlTargets : MonoBehaviour
     {
      if(tiempoRandom<0)
      {
-      cantidadRandom =Random.Range(1,cantidad);
+      cantidadRandom =Random.Range(1,cantidad + 1);
       int i2 = 0;
       while(i2 < cantidadRandom)
       {
@@ -241,7 +241,7 @@ public class controlTargets : MonoBehaviour
     {
      if(tiempoRandom<0)
      {
-      cantidadRandom =Random.Range(1,cantidad);
+      cantidadRandom =Random.Range(1,cantidad + 1);
       int i2 = 0;
       while(i2 < cantidadRandom)
       {

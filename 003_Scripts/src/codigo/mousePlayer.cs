@@ -165,6 +165,7 @@ public class mousePlayer : MonoBehaviour
             	int victim = getVictim();
                 if (victim != -1) position = victims[victim].position;
             }
+            dist = Vector3.Distance(transform.position, position);
         
             if(dist > 20)
             {
