@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -38,6 +39,18 @@ public class GoldTests : GameTest {
 		Assert.Equal(9, Collector.Get());
 		Host.Step(60, 3);
 		Assert.Equal(10, Collector.Get());
+	}
+
+	[Fact]
+	public void TwentyMinutesInTheBackgroundBringFreeGold() {
+		PlayerPrefs.SetInt("Gold", 8);
+		StartCollector();
+		Collector collector = Find<Collector>();
+		collector.SendMessage("OnApplicationPause", true);
+		FieldInfo pauseTime = typeof(Collector).GetField("pauseTime", BindingFlags.Instance | BindingFlags.NonPublic);
+		pauseTime.SetValue(collector, (long)pauseTime.GetValue(collector) - 20 * 60);
+		collector.SendMessage("OnApplicationPause", false);
+		Assert.Equal(9, Collector.Get());
 	}
 
 	[Fact]

@@ -215,7 +215,7 @@ public class Collector : MonoBehaviour
       else if(pauseTime != -1) {
         long elapsed = System.DateTime.Now.Ticks/10000000 - pauseTime;
         
-        if(elapsed > smallInterval*1000)
+        if(elapsed > smallInterval*60)
           elapsedTime += elapsed;
         
         incrementEarns();
