@@ -49,8 +49,8 @@ public class ScreenTests : GameTest {
 		exSprite sky = sprite.GetComponent<exSprite>();
 		Assert.True(sky.customSize);
 		Assert.Equal(new[] { 800f, 480f }, new[] { sky.width, sky.height });
-		Assert.Equal(new Vector3(5 / 3f, 1, 1), plane.transform.localScale);
-		Assert.Equal(3, plane.transform.localPosition.y, 4);
+		Assert.Equal(new Vector3(5 / 3f, 5 / 6f, 1), plane.transform.localScale);
+		Assert.Equal(10 / 3f, plane.transform.localPosition.y, 4);
 	}
 
 	[Fact]

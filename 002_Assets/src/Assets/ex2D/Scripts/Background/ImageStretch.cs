@@ -139,7 +139,7 @@ public class ImageStretch : MonoBehaviour
 					x = camPos.x / meshSize.x;
 					if (maintainAspectRatio)
 					{
-                        y = Mathf.CeilToInt(x * ((float)texture.height / (float)texture.width));
+                        y = x * ((float)texture.height / (float)texture.width);
 					}
 					else
 					{
@@ -152,7 +152,7 @@ public class ImageStretch : MonoBehaviour
 					y = camPos.y / (zAsVertical ? meshSize.z : meshSize.y);
 					if (maintainAspectRatio)
 					{
-                        x = Mathf.CeilToInt(y * ((float)texture.width / (float)texture.height));
+                        x = y * ((float)texture.width / (float)texture.height);
 					}
 					else
 					{
@@ -168,12 +168,12 @@ public class ImageStretch : MonoBehaviour
 						if (camPos.x > camPos.y)
 						{
 							x = camPos.x / meshSize.x;
-                            y = Mathf.CeilToInt(x * ((float)texture.height / (float)texture.width));
+                            y = x * ((float)texture.height / (float)texture.width);
 						}
 						else
 						{
 							y = camPos.y / (zAsVertical ? meshSize.z : meshSize.y);
-                            x = Mathf.CeilToInt(y * ((float)texture.width / (float)texture.height));
+                            x = y * ((float)texture.width / (float)texture.height);
 						}
                         scale = new Vector3(x, y, 1);
 					}
