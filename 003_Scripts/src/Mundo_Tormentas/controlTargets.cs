@@ -65,7 +65,7 @@ public class controlTargets : MonoBehaviour
     float xPos = 0;
     if(!controlCamara.cambiandoArea)
     {
-     if(tiempoRandom<0 && starsCollected < 3)
+     if(tiempoRandom<0 && starsCollected < starCount)
      {
       int i2 = 0;
       while(i2 < 1)

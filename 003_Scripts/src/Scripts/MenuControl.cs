@@ -71,10 +71,10 @@ public class MenuControl : MonoBehaviour {
 	}
 	
 	public void purchaseSuccess( int state ) {
-		if( state == 1 ) {
+		if( state == StoreControl.SUCCESS ) {
 			Collector.Add( amount );
 			amount = 0;
-		} else if( state == 2 ) {
+		} else if( state == StoreControl.END ) {
 			BroadcastMessage("EnableButtons", SendMessageOptions.DontRequireReceiver);
 			InterstitialControl.ShowAd();
 		}

@@ -66,7 +66,7 @@ public class Collector : MonoBehaviour
       PlayerPrefs.SetInt(GOLD_KEY, gold);
       
       if(instance != null) {
-        instance.scaleState = 1;
+        instance.scaleState = SCALE_UP;
         instance.nextTime = instance.awakeTime + (long)(instance.elapsedTime/60) + instance.smallInterval;
         PlayerPrefs.SetString(TIME_KEY, instance.nextTime.ToString());
       }
