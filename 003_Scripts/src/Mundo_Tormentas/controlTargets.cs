@@ -61,8 +61,8 @@ public class controlTargets : MonoBehaviour
   {
    case 0:
     tiempoRandom -= Time.deltaTime;
-    float yPos = 0;
     float xPos = 0;
+    float yPos = 0;
     if(!controlCamara.cambiandoArea)
     {
      if(tiempoRandom<0 && starsCollected < starCount)
@@ -71,23 +71,23 @@ public class controlTargets : MonoBehaviour
       while(i2 < 1)
       {
        if(i2 == 0){
-        yPos = Random.Range(transform.position.x, transform.position.x + limitesX);
-        xPos = Random.Range(transform.position.y + marea.mareNivel - limitesY, transform.position.y + marea.mareNivel) - 60;
+        xPos = Random.Range(transform.position.x, transform.position.x + limitesX);
+        yPos = Random.Range(transform.position.y + marea.mareNivel - limitesY, transform.position.y + marea.mareNivel) - 60;
         Vector3 posicionX = Targets[i2].transform.position;
-        posicionX.x = yPos;
+        posicionX.x = xPos;
         Targets[i2].transform.position = posicionX;
         Vector3 posicionY = Targets[i2].transform.position;
-        posicionY.y = xPos;
+        posicionY.y = yPos;
         Targets[i2].transform.position = posicionY;
        }else{
-        xPos += Random.Range(PageControl.levelNumber -1, PageControl.levelNumber) * 4;
-        yPos += Random.Range(100, 200);
+        yPos += Random.Range(PageControl.levelNumber -1, PageControl.levelNumber) * 4;
+        xPos += Random.Range(100, 200);
         Vector3 posicionY = Targets[i2].transform.position;
-        posicionY.y = xPos;
+        posicionY.y = yPos;
         Targets[i2].transform.position = posicionY;
 
         Vector3 posicionX = Targets[i2].transform.position;
-        posicionX.x = yPos;
+        posicionX.x = xPos;
         Targets[i2].transform.position = posicionX;
        }
        if(Targets[i2].transform.localPosition.y < -49.18819f + marea.mareNivel)
@@ -148,8 +148,8 @@ public class controlTargets : MonoBehaviour
   {
    case 0:
     tiempoRandom -= Time.deltaTime;
-    float yPos = 0;
     float xPos = 0;
+    float yPos = 0;
     if(!controlCamara.cambiandoArea)
     {
      if(tiempoRandom<0)
@@ -159,23 +159,23 @@ public class controlTargets : MonoBehaviour
       while(i2 < cantidadRandom)
       {
        if(i2 == 0){
-        yPos = Random.Range(transform.position.x - limitesX, transform.position.x + limitesX);
-        xPos = Random.Range(transform.position.y + marea.mareNivel - limitesY, transform.position.y + marea.mareNivel);
+        xPos = Random.Range(transform.position.x - limitesX, transform.position.x + limitesX);
+        yPos = Random.Range(transform.position.y + marea.mareNivel - limitesY, transform.position.y + marea.mareNivel);
         Vector3 posicionX = Targets[i2].transform.position;
-        posicionX.x = yPos;
+        posicionX.x = xPos;
         Targets[i2].transform.position = posicionX;
         Vector3 posicionY = Targets[i2].transform.position;
-        posicionY.y = xPos;
+        posicionY.y = yPos;
         Targets[i2].transform.position = posicionY;
        }else{
-        xPos += Random.Range(-35, 20);
-        yPos += Random.Range(30, 60);
+        yPos += Random.Range(-35, 20);
+        xPos += Random.Range(30, 60);
         Vector3 posicionY = Targets[i2].transform.position;
-        posicionY.y = xPos;
+        posicionY.y = yPos;
         Targets[i2].transform.position = posicionY;
 
         Vector3 posicionX = Targets[i2].transform.position;
-        posicionX.x = yPos;
+        posicionX.x = xPos;
         Targets[i2].transform.position = posicionX;
        }
        if(Targets[i2].transform.localPosition.y < -49.18819f + marea.mareNivel)
