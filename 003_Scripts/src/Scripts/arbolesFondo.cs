@@ -43,7 +43,6 @@ public class arbolesFondo : MonoBehaviour {
 	public void Update() {
 		float zoom;
 		int angulo;
-		float po;
 		Vector3 pos;
 		
 		if( posicionesSumadas.y != posicionIni.y + marea.fondosNivel ) {
@@ -58,22 +57,18 @@ public class arbolesFondo : MonoBehaviour {
 				arboles[i].transform.eulerAngles = pos;
 				zoom = Random.Range(1, 1.5f);
 				arboles[i].transform.localScale = new Vector3(zoom, zoom, zoom);
-				po = 800;
 				pos = arboles[i].transform.localPosition;
-				pos.x = po;
+				pos.x = 800;
 				arboles[i].transform.localPosition = pos;
-				po = posicionesSumadas.y;
 				pos = arboles[i].transform.localPosition;
-				pos.y = po;
+				pos.y = posicionesSumadas.y;
 				arboles[i].transform.localPosition = pos;
 			} else {
-				po = arboles[i].transform.position.x - velocidad * Time.deltaTime;
 				pos = arboles[i].transform.position;
-				pos.x = po;
+				pos.x -= velocidad * Time.deltaTime;
 				arboles[i].transform.position = pos;
-				po = posicionesSumadas.y;
 				pos = arboles[i].transform.localPosition;
-				pos.y = po;
+				pos.y = posicionesSumadas.y;
 				arboles[i].transform.localPosition = pos;
 			}
 		}

@@ -106,10 +106,9 @@ public class collisionTargets : MonoBehaviour {
 	
 		if(tipo!=TipeItem.peces)
 		{
-			float x = transform.position.x + velocidad * Time.deltaTime;
-			Vector3 y = transform.position;
-			y.x=x;
-			transform.position = y;
+			Vector3 posicion = transform.position;
+			posicion.x+=velocidad * Time.deltaTime;
+			transform.position = posicion;
 			posicionTemp = transform.position;
 		}
 		
@@ -118,10 +117,9 @@ public class collisionTargets : MonoBehaviour {
 			if(!(transform.localPosition.x>= -130))
 				if(!(transform.localPosition.y>=35))
 				{
-					float trans = transform.position.y + 4 * Time.deltaTime;
-					Vector3 val = transform.position;
-					val.y=trans;
-					transform.position = val;		
+					Vector3 posicion = transform.position;
+					posicion.y+=4 * Time.deltaTime;
+					transform.position = posicion;		
 				}
 		}
 		
@@ -136,20 +134,18 @@ public class collisionTargets : MonoBehaviour {
 				this.collider.isTrigger = false;
 				if(tipo==TipeItem.peces)
 				{
-					float _trans = -97 + marea.mareNivel;
-					Vector3 _val = transform.localPosition;
-					_val.y=_trans;
-					transform.localPosition = _val;
+					Vector3 posicion = transform.localPosition;
+					posicion.y=-97 + marea.mareNivel;
+					transform.localPosition = posicion;
 					this.gameObject.AddComponent<Rigidbody>();
 					this.gameObject.collider.isTrigger=false;
 					this.rigidbody.constraints =  RigidbodyConstraints.FreezeRotation;
 				}
 				else
 				{
-					int _index = -750;
-					Vector3 _vector = transform.localPosition;
-					_vector.x=_index;
-					transform.localPosition = _vector;
+					Vector3 posicion = transform.localPosition;
+					posicion.x=-750;
+					transform.localPosition = posicion;
 				}
 				esperarBoolean=false;
 			}

@@ -109,42 +109,36 @@ public class controlOlas : MonoBehaviour {
 			{
 			if(i==0)
 			{
-				int x = 0;
-				Vector3 _1 = olas[escogidos[i]].transform.localPosition;
-				_1.x=x;
-				olas[escogidos[i]].transform.localPosition = _1;
+				Vector3 posicionX = olas[escogidos[i]].transform.localPosition;
+				posicionX.x=0;
+				olas[escogidos[i]].transform.localPosition = posicionX;
 				pos = 0;
 			}	
 			else
 			{
-				float val=pos;
-				Vector3 _3 = olas[escogidos[i]].transform.localPosition;
-				_3.x=val;
-				olas[escogidos[i]].transform.localPosition = _3;
-				float val1=olas[escogidos[i]].transform.localPosition.x+Random.Range(230,260);
-				Vector3 _5 = olas[escogidos[i]].transform.localPosition;
-				_5.x=val1;
-				olas[escogidos[i]].transform.localPosition = _5;
+				Vector3 posicionX = olas[escogidos[i]].transform.localPosition;
+				posicionX.x=pos;
+				olas[escogidos[i]].transform.localPosition = posicionX;
+				posicionX = olas[escogidos[i]].transform.localPosition;
+				posicionX.x+=Random.Range(230,260);
+				olas[escogidos[i]].transform.localPosition = posicionX;
 				pos = olas[escogidos[i]].transform.localPosition.x;
 			}
 			
 			if(!(olas[escogidos[i]].name == "ola"))
 				{
-					float z=Random.Range(0, 180);
-					Vector3 _7 = olas[escogidos[i]].transform.eulerAngles;
-					_7.z=z;
-					olas[escogidos[i]].transform.eulerAngles = _7;
+					Vector3 rotacion = olas[escogidos[i]].transform.eulerAngles;
+					rotacion.z=Random.Range(0, 180);
+					olas[escogidos[i]].transform.eulerAngles = rotacion;
 			
-					float y=Random.Range(0, 180);
-					Vector3 _9 = olas[escogidos[i]].transform.eulerAngles;
-					_9.y=y;
-					olas[escogidos[i]].transform.eulerAngles = _9;
+					rotacion = olas[escogidos[i]].transform.eulerAngles;
+					rotacion.y=Random.Range(0, 180);
+					olas[escogidos[i]].transform.eulerAngles = rotacion;
 				}
 				
-				float w = posicionInicial[escogidos[i]].y+marea.mareNivel;
-				Vector3 _11 = olas[escogidos[i]].transform.localPosition;
-				_11.y=w;
-				olas[escogidos[i]].transform.localPosition = _11;
+				Vector3 posicionY = olas[escogidos[i]].transform.localPosition;
+				posicionY.y=posicionInicial[escogidos[i]].y+marea.mareNivel;
+				olas[escogidos[i]].transform.localPosition = posicionY;
 			}
 		}
 	}
@@ -181,10 +175,9 @@ public class controlOlas : MonoBehaviour {
 						animationPlayed=true;
 					}
 				}
-				float x = olas[escogidos[i]].transform.localPosition.x - velocidadOlas*Time.deltaTime;		
-				Vector3 y = olas[escogidos[i]].transform.localPosition;
-				y.x=x;
-				olas[escogidos[i]].transform.localPosition = y;
+				Vector3 posicionX = olas[escogidos[i]].transform.localPosition;
+				posicionX.x-=velocidadOlas*Time.deltaTime;
+				olas[escogidos[i]].transform.localPosition = posicionX;
 			}
 		}
 	}
@@ -230,10 +223,9 @@ public class controlOlas : MonoBehaviour {
 			{
 				if(i<maximo)
 				{
-					int x = 0;
-					Vector3 y = olas[escogidos[i]].transform.localPosition;
-					y.x=x;
-					olas[escogidos[i]].transform.localPosition = y;
+					Vector3 posicionX = olas[escogidos[i]].transform.localPosition;
+					posicionX.x=0;
+					olas[escogidos[i]].transform.localPosition = posicionX;
 					animationPlayed=false;
 				}
 			}
