@@ -52,7 +52,7 @@ public class GoldInfo : MonoBehaviour {
 		int i, _count = _comps.Length;
 		for (i = 0; i < _count; i++) {
 			if(_comps[i].name.Equals(name)) {
-				_found = (_comps[i] as Transform).gameObject;
+				_found = _comps[i].gameObject;
 				break;
 			}
 		}
@@ -61,7 +61,7 @@ public class GoldInfo : MonoBehaviour {
 			name = name.ToLower();
 			for (i = 0; i < _count; i++) {
 				if(_comps[i].name.Equals(name)) {
-					_found = (_comps[i] as Transform).gameObject;
+					_found = _comps[i].gameObject;
 					break;
 				}
 			}
