@@ -59,8 +59,6 @@ public class arbolesFondo : MonoBehaviour {
 				arboles[i].transform.localScale = new Vector3(zoom, zoom, zoom);
 				pos = arboles[i].transform.localPosition;
 				pos.x = 800;
-				arboles[i].transform.localPosition = pos;
-				pos = arboles[i].transform.localPosition;
 				pos.y = posicionesSumadas.y;
 				arboles[i].transform.localPosition = pos;
 			} else {

@@ -117,10 +117,7 @@ public class controlOlas : MonoBehaviour {
 			else
 			{
 				Vector3 posicionX = olas[escogidos[i]].transform.localPosition;
-				posicionX.x=pos;
-				olas[escogidos[i]].transform.localPosition = posicionX;
-				posicionX = olas[escogidos[i]].transform.localPosition;
-				posicionX.x+=Random.Range(230,260);
+				posicionX.x=pos+Random.Range(230,260);
 				olas[escogidos[i]].transform.localPosition = posicionX;
 				pos = olas[escogidos[i]].transform.localPosition.x;
 			}
