@@ -61,8 +61,8 @@ public class controlTargets : MonoBehaviour
   {
    case 0:
     tiempoRandom -= Time.deltaTime;
-    float xPos = 0;
     float yPos = 0;
+    float xPos = 0;
     if(!controlCamara.cambiandoArea)
     {
      if(tiempoRandom<0 && starsCollected < starCount)
@@ -148,8 +148,8 @@ public class controlTargets : MonoBehaviour
   {
    case 0:
     tiempoRandom -= Time.deltaTime;
-    float xPos = 0;
     float yPos = 0;
+    float xPos = 0;
     if(!controlCamara.cambiandoArea)
     {
      if(tiempoRandom<0)
